@@ -8,21 +8,8 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using SynapseGaming.LightingSystem.Animation;
 using SynapseGaming.LightingSystem.Core;
 using SynapseGaming.LightingSystem.Effects;
-using SynapseGaming.LightingSystem.SkyDome;
-using SynapseGaming.LightingSystem.Collision;
-using SynapseGaming.LightingSystem.Helpers;
-using SynapseGaming.LightingSystem.Lights;
-using SynapseGaming.LightingSystem.Particles;
-using SynapseGaming.LightingSystem.Effects.Forward;
-using SynapseGaming.LightingSystem.Effects.Deferred;
-using SynapseGaming.LightingSystem.Preprocess;
-using SynapseGaming.LightingSystem.Probes;
-using SynapseGaming.LightingSystem.Rendering;
-using SynapseGaming.LightingSystem.Shadows;
-using SynapseGaming.LightingSystem.Editor;
 
 namespace Dodge2
 {

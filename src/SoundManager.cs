@@ -244,8 +244,8 @@ namespace Dodge2
                     game.menuPurchase.confirmSoundEvent || game.menuOtherGames.confirmSoundEvent ||
                     game.menuExit.confirmSoundEvent || game.menuPaused.confirmSoundEvent ||
                     game.menuStageCancel.confirmSoundEvent || game.menuStageFinish.confirmSoundEvent ||
-                    game.menuStageFail.confirmSoundEvent || (game.gameState != Game1.GameState.MenuMain && 
-                    game.lastGameState == Game1.GameState.MenuMain))
+                    game.menuStageFail.confirmSoundEvent || (game.gameState != Game1.GameState.MainMenu && 
+                    game.lastGameState == Game1.GameState.MainMenu))
                 {
                     PlayCue(soundBank, confirmCue, confirmCueList, confirmCueCounter, game.camera.Position);
                     confirmCueCounter++;
