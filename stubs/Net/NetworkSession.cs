@@ -58,7 +58,8 @@ namespace Microsoft.Xna.Framework.Net
         public GamerCollection<LocalNetworkGamer> LocalGamers { get; private set; }
 
         /// <summary>
-        /// Raised by Update when the host leaves or is not heard from for five seconds.
+        /// Raised by Update when the host leaves (or turns the join away, the session being full)
+        /// or is not heard from for five seconds.
         /// </summary>
         public event EventHandler<NetworkSessionEndedEventArgs> SessionEnded;
 

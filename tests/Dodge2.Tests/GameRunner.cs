@@ -10,10 +10,10 @@ namespace Dodge2.Tests
     /// <summary>
     /// Runs a real MonoGame game in the test's process, frame by frame, instead of Game.Run's endless
     /// loop: each step does what MonoGame's SDL run loop does (pump SDL's events, tick, run work queued
-    /// for this thread)
-    /// and advances exactly one frame of game time without waiting for the clock. The controller is
-    /// the SDL virtual controller. Needs DISPLAY (Xvfb) and ALSOFT_DRIVERS=null in the environment;
-    /// one runner at a time per process, created and used on one thread.
+    /// for the game's thread) and advances exactly one frame of game time without waiting for the
+    /// clock. The controller is the SDL virtual controller. Needs DISPLAY (Xvfb) and
+    /// ALSOFT_DRIVERS=null in the environment; one runner at a time per process, created and used on
+    /// one thread.
     /// </summary>
     public sealed class GameRunner : IDisposable
     {
@@ -34,6 +34,8 @@ namespace Dodge2.Tests
         // Starts the game (Initialize, LoadContent, one frame) with the controller plugged in or not.
         public GameRunner(Game game, bool controllerAttached = true)
         {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+                throw new InvalidOperationException("Set DISPLAY to an X server (Xvfb :99, DISPLAY=:99).");
             Game = game;
             // MonoGame makes its graphics calls on the thread it met first; this test may be another.
             monoGame.GetType("Microsoft.Xna.Framework.Threading").GetField("_mainThreadId", Hidden)
