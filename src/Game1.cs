@@ -342,8 +342,8 @@ namespace Dodge2
             levelManager.Reset();
             camera.UpdateReset();
             enemyWall.Positions = new List<Vector3>();
-            enemyStatic.Positions = new List<Vector3>();
-            enemyMoving.objectType = new List<int>();
+            enemyStatic = new EnemyStatic();
+            enemyMoving = new EnemyMoving();
             stars.drawRequired = false;
             menuPaused.Reset();
             menuStageCancel.Reset();

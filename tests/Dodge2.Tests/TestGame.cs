@@ -13,9 +13,10 @@ namespace Dodge2.Tests
     /// </summary>
     static class TestGame
     {
-        public static GameRunner Start()
+        // Starts with an empty save folder, or the given one.
+        public static GameRunner Start(string saveFolder = null)
         {
-            Environment.SetEnvironmentVariable("DODGE2_SAVE_DIR", Path.Combine(Path.GetTempPath(), "dodge2-test-" + Guid.NewGuid()));
+            Environment.SetEnvironmentVariable("DODGE2_SAVE_DIR", saveFolder ?? Path.Combine(Path.GetTempPath(), "dodge2-test-" + Guid.NewGuid()));
             GameRunner runner = new GameRunner(new Game1());
             runner.Step(30);
             return runner;
@@ -33,6 +34,17 @@ namespace Dodge2.Tests
                 runner.Tap(Buttons.DPadDown);
             runner.Tap(Buttons.A);
             runner.Step(25);
+        }
+
+        // "Play Game" from the main menu, then the given level instead of the first.
+        public static GameRunner StartLevel(int levelNumber)
+        {
+            GameRunner runner = Start();
+            runner.Choose(0);
+            runner.Game().levelManager.levelNumber = levelNumber;
+            runner.Game().LoadLevel();
+            runner.Step(2);
+            return runner;
         }
     }
 }
