@@ -26,43 +26,49 @@ internal static class StartupHook
     {
         try
         {
-            // Wait until the game exists and has started SDL.
-            PropertyInfo instance = typeof(Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static);
-            Game game;
-            while ((game = (Game)instance.GetValue(null)) == null || !VirtualController.IsSdlStarted)
-                Thread.Sleep(20);
-            game.Exiting += delegate { lock (sdlLock) stopped = true; };
-
-            Console.WriteLine("Keyboard controller: arrows = DPad, Enter = A, Esc/Backspace = B, X, Y, Space = Start, "
-                + "Tab = Back, WASD/IJKL = sticks, Q/E = shoulders, Z/C = triggers, F12 = unplug/plug in.");
-            bool lastF12 = false;
-            lock (sdlLock)
-                VirtualController.Attach();
-            while (true)
-            {
-                KeyboardState state;
-                try
-                {
-                    state = Keyboard.GetState();
-                }
-                catch (InvalidOperationException)
-                {
-                    // The game thread changed the key list while it was read: read it again.
-                    continue;
-                }
-                lock (sdlLock)
-                {
-                    if (stopped || instance.GetValue(null) != game)
-                        return;
-                    Drive(state, !lastF12 && state.IsKeyDown(Keys.F12));
-                }
-                lastF12 = state.IsKeyDown(Keys.F12);
-                Thread.Sleep(5);
-            }
+            Loop();
         }
         catch (Exception e)
         {
+            // Also when the process is no MonoGame game at all (MonoGame fails to load).
             Console.Error.WriteLine("Keyboard controller stopped: " + e.Message);
+        }
+    }
+
+    static void Loop()
+    {
+        // Wait until the game exists and has started SDL.
+        PropertyInfo instance = typeof(Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static);
+        Game game;
+        while ((game = (Game)instance.GetValue(null)) == null || !VirtualController.IsSdlStarted)
+            Thread.Sleep(20);
+        game.Exiting += delegate { lock (sdlLock) stopped = true; };
+
+        Console.WriteLine("Keyboard controller: arrows = DPad, Enter = A, Esc/Backspace = B, X, Y, Space = Start, "
+            + "Tab = Back, WASD/IJKL = sticks, Q/E = shoulders, Z/C = triggers, F12 = unplug/plug in.");
+        bool lastF12 = false;
+        lock (sdlLock)
+            VirtualController.Attach();
+        while (true)
+        {
+            KeyboardState state;
+            try
+            {
+                state = Keyboard.GetState();
+            }
+            catch (InvalidOperationException)
+            {
+                // The game thread changed the key list while it was read: read it again.
+                continue;
+            }
+            lock (sdlLock)
+            {
+                if (stopped || instance.GetValue(null) != game)
+                    return;
+                Drive(state, !lastF12 && state.IsKeyDown(Keys.F12));
+            }
+            lastF12 = state.IsKeyDown(Keys.F12);
+            Thread.Sleep(5);
         }
     }
 
