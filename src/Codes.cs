@@ -149,25 +149,27 @@ namespace Dodge2
             if (game.player.gamePadState.Triggers.Left > 0.5f &&
                 game.player.gamePadState.Triggers.Right < 0.5f &&
                 game.player.gamePadState.Buttons.LeftShoulder == ButtonState.Released &&
-                game.player.gamePadState.Buttons.RightShoulder == ButtonState.Pressed &&
-                game.player.gamePadState.Buttons.Start == ButtonState.Pressed &&
-                game.player.lastGamePadState.Buttons.Start == ButtonState.Released)
+                game.player.gamePadState.Buttons.RightShoulder == ButtonState.Pressed)
             {
-                if (game.player.gamePadState.DPad.Up == ButtonState.Pressed)
+                if (game.player.gamePadState.Buttons.Start == ButtonState.Pressed &&
+                    game.player.lastGamePadState.Buttons.Start == ButtonState.Released)
                 {
-                    fpsDebugCount++;
-                }
-                if (game.player.gamePadState.DPad.Left == ButtonState.Pressed)
-                {
-                    statsDebugCount++;
-                }
-                if (game.player.gamePadState.DPad.Right == ButtonState.Pressed)
-                {
-                    garbageDebugCount++;
-                }
-                if (game.player.gamePadState.DPad.Down == ButtonState.Pressed)
-                {
-                    networkDebugCount++;
+                    if (game.player.gamePadState.DPad.Up == ButtonState.Pressed)
+                    {
+                        fpsDebugCount++;
+                    }
+                    if (game.player.gamePadState.DPad.Left == ButtonState.Pressed)
+                    {
+                        statsDebugCount++;
+                    }
+                    if (game.player.gamePadState.DPad.Right == ButtonState.Pressed)
+                    {
+                        garbageDebugCount++;
+                    }
+                    if (game.player.gamePadState.DPad.Down == ButtonState.Pressed)
+                    {
+                        networkDebugCount++;
+                    }
                 }
             }
             else // Reset

@@ -11,12 +11,15 @@ namespace Dodge2.Tests
             using (GameRunner runner = TestGame.Start())
             {
                 Game1 game = runner.Game();
-                runner.Tap(Buttons.DPadDown);
+                runner.Press(Buttons.DPadDown);
+                runner.Step();
                 Assert.True(game.soundManager.selectCueList[0].IsPlaying);
+                runner.Release(Buttons.DPadDown);
+                runner.Step();
 
                 game.soundManager.soundLevel = 0;
                 runner.Tap(Buttons.DPadDown);
-                Assert.Single(game.soundManager.selectCueList);
+                Assert.Equal(1, game.soundManager.selectCueCounter);
             }
         }
 
@@ -39,9 +42,9 @@ namespace Dodge2.Tests
 
                 game.avatar.Hit(game.player, 100);
                 runner.Step();
+                Assert.True(game.soundManager.failCueList[0].IsPlaying);
                 Assert.Equal(0, game.soundManager.BGMusicNumber);
                 Assert.False(game.soundManager.BGMusic05Cue.IsPlaying);
-                Assert.True(game.soundManager.failCueList[0].IsPlaying);
             }
         }
     }
