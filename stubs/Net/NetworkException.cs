@@ -1,5 +1,5 @@
 // Stands in for XNA 4.0's Microsoft.Xna.Framework.Net.NetworkException: a session could not be
-// created or joined.
+// created, found or joined.
 using System;
 
 namespace Microsoft.Xna.Framework.Net

@@ -88,6 +88,8 @@ namespace Microsoft.Xna.Framework.Net
         /// <summary>
         /// Finds the session on this machine: the session port is taken while a copy hosts
         /// there, so a port that cannot be bound means a session to join. Returns at once.
+        /// Throws NetworkException when the address cannot be used at all (not one of this
+        /// machine's, for example).
         /// </summary>
         public static AvailableNetworkSessionCollection Find(NetworkSessionType sessionType, IEnumerable<SignedInGamer> localGamers, NetworkSessionProperties searchProperties)
         {
@@ -102,6 +104,10 @@ namespace Microsoft.Xna.Framework.Net
                 catch (SocketException e) when (e.SocketErrorCode == SocketError.AddressAlreadyInUse)
                 {
                     found.Add(new AvailableNetworkSession(endPoint, FirstGamertag(localGamers)));
+                }
+                catch (SocketException e)
+                {
+                    throw new NetworkException("Cannot search for a session on " + endPoint + ".", e);
                 }
             }
             return new AvailableNetworkSessionCollection(found);
