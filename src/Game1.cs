@@ -357,6 +357,16 @@ namespace Dodge2
             npc.Position = new Vector3(0, 0, -250);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            // MonoGame on SDL deletes a disposed game's GL context in the next game's run loop, after
+            // SDL has been shut down and started again, which would crash the crash screen; the old
+            // context went with SDL already.
+            ((System.Collections.IList)typeof(GraphicsDevice).GetField("_disposeContexts",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
+
         protected override void Draw(GameTime gameTime)
         {
             drawProfiler.Start();

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -83,6 +85,23 @@ namespace Dodge2.Tests
                 string shown = (string)typeof(ExceptionGame).GetField("exceptionStr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(runner.Game);
                 Assert.Contains("The game had an unexpected error", shown);
                 Assert.Contains(error.GetType().FullName, shown);
+            }
+
+            // The program itself, with a font deleted, goes on to run the crash screen.
+            string copy = Path.Combine(Path.GetTempPath(), "dodge2-crash-" + Guid.NewGuid());
+            foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(copy, Path.GetRelativePath(AppContext.BaseDirectory, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            File.Delete(Path.Combine(copy, "Content", "Fonts", "Small.xnb"));
+            ProcessStartInfo start = new ProcessStartInfo(Path.Combine(copy, "Dodge2"));
+            start.Environment["DODGE2_SAVE_DIR"] = copy;
+            using (Process program = Process.Start(start))
+            {
+                Assert.False(program.WaitForExit(6000));
+                program.Kill();
             }
         }
     }
