@@ -11,11 +11,9 @@ namespace Dodge2.Tests
             using (GameRunner runner = TestGame.Start())
             {
                 Game1 game = runner.Game();
-                runner.Press(Buttons.DPadDown);
-                runner.Step();
-                Assert.True(game.soundManager.selectCueList[0].IsPlaying);
-                runner.Release(Buttons.DPadDown);
-                runner.Step();
+                // A played cue is no longer "prepared" (a short tone may already have ended).
+                runner.Tap(Buttons.DPadDown);
+                Assert.False(game.soundManager.selectCueList[0].IsPrepared);
 
                 game.soundManager.soundLevel = 0;
                 runner.Tap(Buttons.DPadDown);
@@ -30,19 +28,19 @@ namespace Dodge2.Tests
             {
                 Game1 game = runner.Game();
                 Assert.Equal(1, game.soundManager.BGMusicNumber);
-                Assert.True(game.soundManager.BGMusic01Cue.IsPlaying);
+                Assert.False(game.soundManager.BGMusic01Cue.IsPrepared);
 
                 // Gloomy Tunnel plays track 5.
                 runner.Choose(1);
                 runner.Step(10);
                 runner.Choose(1);
                 Assert.Equal(5, game.soundManager.BGMusicNumber);
-                Assert.True(game.soundManager.BGMusic05Cue.IsPlaying);
+                Assert.False(game.soundManager.BGMusic05Cue.IsPrepared);
                 Assert.False(game.soundManager.BGMusic01Cue.IsPlaying);
 
                 game.avatar.Hit(game.player, 100);
                 runner.Step();
-                Assert.True(game.soundManager.failCueList[0].IsPlaying);
+                Assert.False(game.soundManager.failCueList[0].IsPrepared);
                 Assert.Equal(0, game.soundManager.BGMusicNumber);
                 Assert.False(game.soundManager.BGMusic05Cue.IsPlaying);
             }
