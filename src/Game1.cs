@@ -76,6 +76,7 @@ namespace Dodge2
         public Texture2D buttonImage;
         Texture2D blank;
         Model objectModel;
+        Model starModel;
 
         public MenuMain menuMain = new MenuMain();
         public MenuStageSelect menuStageSelect = new MenuStageSelect();
@@ -147,6 +148,7 @@ namespace Dodge2
             // The model art is a placeholder box: walls 176 x 120 units once EnemyWall scales them.
             sceneInterface = new SceneInterface(GraphicsDevice);
             objectModel = PlaceholderModel.Create(GraphicsDevice, Vector3.One);
+            starModel = PlaceholderModel.Create(GraphicsDevice, new Vector3(6));
             enemyWall.WallSourceModel = PlaceholderModel.Create(GraphicsDevice, new Vector3(28, 19, 0.8f));
 
             // The run animation art is a placeholder with no keyframes.
@@ -317,7 +319,7 @@ namespace Dodge2
             if (stars.drawRequired)
             {
                 stars.starModel = new InstancedModel();
-                stars.starModel.sourceModel = objectModel;
+                stars.starModel.sourceModel = starModel;
                 stars.starModel.material = new LightingEffect();
                 stars.starModel.LoadModel(GraphicsDevice, sceneInterface, ObjectVisibility.Rendered, stars.totalStars);
                 stars.meteorModel = new InstancedModel();
