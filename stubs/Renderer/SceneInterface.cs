@@ -29,6 +29,8 @@ namespace SynapseGaming.LightingSystem.Core
         Model placeholder;
         Model water;
         int lastObjectsDrawn;
+        RasterizerState solid = new RasterizerState { CullMode = CullMode.None };
+        RasterizerState wire = new RasterizerState { CullMode = CullMode.None, FillMode = FillMode.WireFrame };
 
         public SceneInterface(GraphicsDevice device)
         {
@@ -58,7 +60,7 @@ namespace SynapseGaming.LightingSystem.Core
             device.Clear(SkyColor);
             device.DepthStencilState = DepthStencilState.Default;
             device.BlendState = BlendState.Opaque;
-            device.RasterizerState = new RasterizerState { CullMode = CullMode.None, FillMode = wireFrame ? FillMode.WireFrame : FillMode.Solid };
+            device.RasterizerState = wireFrame ? wire : solid;
             effect.View = view;
             effect.Projection = projection;
             effect.AmbientLightColor = new Vector3(AmbientLightIntensity);
