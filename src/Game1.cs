@@ -165,6 +165,12 @@ namespace Dodge2
             saveManager.Load(this);
         }
 
+        // A level is being played, paused or its options shown.
+        bool InLevel
+        {
+            get { return gameState == GameState.GameActive || gameState == GameState.GamePaused || gameState == GameState.PausedOptions; }
+        }
+
         // True on the frame a button goes down.
         bool Pressed(Buttons button)
         {
@@ -193,8 +199,7 @@ namespace Dodge2
             bool menuLeft = Pressed(Buttons.DPadLeft) || (stick.X <= -0.5f && lastStick.X > -0.5f);
             bool menuRight = Pressed(Buttons.DPadRight) || (stick.X >= 0.5f && lastStick.X < 0.5f);
 
-            bool inLevel = gameState == GameState.GameActive || gameState == GameState.GamePaused || gameState == GameState.PausedOptions;
-            if (!inLevel && gameState != GameState.LoadLevel)
+            if (!InLevel && gameState != GameState.LoadLevel)
             {
                 // The menus have the runner and a fly-by camera behind them.
                 camera.UpdateFlyBy(totalTime);
@@ -375,8 +380,7 @@ namespace Dodge2
             Matrix view = Matrix.CreateLookAt(camera.Position, camera.Target, camera.upDirection);
             Matrix projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, GraphicsDevice.Viewport.AspectRatio, 1, 20000);
 
-            bool inLevel = gameState == GameState.GameActive || gameState == GameState.GamePaused || gameState == GameState.PausedOptions;
-            if (inLevel)
+            if (InLevel)
             {
                 enemyWall.Draw(GraphicsDevice, sceneInterface, view, projection, camera, levelManager);
                 enemyStatic.Draw(GraphicsDevice, sceneInterface, camera);
@@ -390,11 +394,11 @@ namespace Dodge2
                 npc.Draw(GraphicsDevice, view, projection, totalTime);
             }
             sceneInterface.Render(view, projection, camera.cameraWireFrame);
-            if (inLevel)
+            if (InLevel)
                 particleManager.Draw(gameTime, GraphicsDevice, particleSystemList, view, projection);
 
             spriteBatch.Begin();
-            if (inLevel)
+            if (InLevel)
                 statusBars.Draw(GraphicsDevice, spriteBatch, totalTime, fontSmall, fontRegular, fontLarge, view, projection, player, avatar,
                     levelManager, highScoresOnline, highScoresOffline, practiceMode, trialMode, codes, menuStageFinish, menuStageFail);
             // A screen is drawn once its Update has run (displayMenu), not on the frame it is chosen.
