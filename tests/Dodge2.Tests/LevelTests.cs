@@ -130,5 +130,34 @@ namespace Dodge2.Tests
                 Assert.Equal(80, game.player.health);
             }
         }
+
+        [Fact]
+        public void TheHudBarsFillAsFarAsHealthAndDistanceAndNoFurther()
+        {
+            using (GameRunner runner = StartLevelOne())
+            {
+                Game1 game = runner.Game();
+                // Paused, the distance holds still and the HUD is still drawn.
+                runner.Tap(Buttons.Start);
+                game.player.health = 80;
+                game.player.healthDelayed = 80;
+                game.levelManager.distancePercentage = 30;
+                runner.Step(2);
+                Color[] screen = new Color[1280 * 720];
+                game.GraphicsDevice.GetBackBufferData(screen);
+                System.Func<int, int, Color> at = (x, y) => screen[y * 1280 + x];
+
+                // Health bar: 2 px a block from x 461 along row 619; 80 lights blocks 0 to 150.
+                Color healthFrame = at(835, 619);
+                Assert.NotEqual(healthFrame, at(741, 619));
+                Assert.Equal(healthFrame, at(781, 619));
+                // Distance bar: 2 px a block up column 190 from row 536; 30 lights blocks 0 to 56.
+                Color distanceFrame = at(190, 176);
+                Assert.NotEqual(distanceFrame, at(190, 496));
+                Assert.Equal(distanceFrame, at(190, 376));
+                // Nothing covers the DISTANCE label below the bar.
+                Assert.Equal(at(100, 600), at(190, 600));
+            }
+        }
     }
 }
