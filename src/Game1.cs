@@ -358,6 +358,10 @@ namespace Dodge2
             TargetElapsedTime = TimeSpan.FromTicks(166666);
 
             sceneInterface.Objects.Clear();
+            // The menu scene's lighting, as the renderer starts.
+            sceneInterface.AmbientLightIntensity = 0.4f;
+            sceneInterface.SunLightIntensity = 1f;
+            sceneInterface.SpotLight = false;
             sceneInterface.SkyColor = Color.CornflowerBlue;
             sceneInterface.WaterRequired = false;
             sceneInterface.Submit(npc.sunburnAvatar);

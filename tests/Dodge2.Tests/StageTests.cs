@@ -43,9 +43,11 @@ namespace Dodge2.Tests
         [Fact]
         public void QuittingAStageAsksFirstAndYesAbandonsTheRun()
         {
-            using (GameRunner runner = TestGame.StartLevel(1))
+            // Gloomy Tunnel: its dim lights go with the run.
+            using (GameRunner runner = TestGame.StartLevel(2))
             {
                 Game1 game = runner.Game();
+                Assert.True(game.sceneInterface.SpotLight);
                 runner.Step(60);
                 runner.Tap(Buttons.Start);
                 runner.Step(10);
@@ -64,6 +66,8 @@ namespace Dodge2.Tests
                 Assert.Equal(Game1.GameState.MainMenu, game.gameState);
                 Assert.Equal(0, game.player.score);
                 Assert.Empty(game.highScoresOffline.playersScores);
+                Assert.Equal(0.4f, game.sceneInterface.AmbientLightIntensity);
+                Assert.False(game.sceneInterface.SpotLight);
             }
         }
 
