@@ -29,6 +29,9 @@ namespace SynapseGaming.LightingSystem.Core
         Model placeholder;
         Model water;
         int lastObjectsDrawn;
+        int framesDrawn;
+        double framesPerSecond;
+        System.Diagnostics.Stopwatch fpsClock = System.Diagnostics.Stopwatch.StartNew();
         RasterizerState solid = new RasterizerState { CullMode = CullMode.None };
         RasterizerState wire = new RasterizerState { CullMode = CullMode.None, FillMode = FillMode.WireFrame };
 
@@ -103,9 +106,17 @@ namespace SynapseGaming.LightingSystem.Core
         /// </summary>
         public void DrawStatistics(SpriteBatch spriteBatch, SpriteFont font, GameTime gameTime)
         {
+            // Frames drawn per second of real time, counted over each second.
+            framesDrawn++;
+            if (fpsClock.Elapsed.TotalSeconds >= 1)
+            {
+                framesPerSecond = framesDrawn / fpsClock.Elapsed.TotalSeconds;
+                framesDrawn = 0;
+                fpsClock.Restart();
+            }
             if (!ShowStatistics)
                 return;
-            string text = "FPS " + (1.0 / System.Math.Max(gameTime.ElapsedGameTime.TotalSeconds, 0.001)).ToString("0");
+            string text = "FPS " + framesPerSecond.ToString("0");
             if (StatisticCategories == SystemStatisticCategory.All)
                 text += "\nScene objects " + Objects.Count + "\nObjects drawn " + lastObjectsDrawn;
             spriteBatch.DrawString(font, text, new Vector2(40, 15), Color.Red);
