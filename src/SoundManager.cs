@@ -490,11 +490,10 @@ namespace Dodge2
                                         giantWallCue.Play();
                                     }
                                 }
-                                else
+                                else if (!game.enemyMoving.objectType.Where((type, i) => type == 20 && game.enemyMoving.objectMoving[i]).Any())
                                 {
-                                    // Any unlatched moving object that is not type 20 stops the
-                                    // wall loop. The wall loop therefore only keeps going while
-                                    // the wall is the object checked.
+                                    // Any other unlatched moving object stops the wall loop once
+                                    // no giant wall is moving any more.
                                     if (giantWallCue.IsPlaying)
                                     {
                                         giantWallCue.Stop(AudioStopOptions.Immediate);

@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -37,6 +38,12 @@ namespace Dodge2.Tests
                 Assert.Equal(5, game.soundManager.BGMusicNumber);
                 Assert.False(game.soundManager.BGMusic05Cue.IsPrepared);
                 Assert.False(game.soundManager.BGMusic01Cue.IsPlaying);
+
+                // The giant wall's loop plays on unbroken while a missile comes at the avatar.
+                Cue wallLoop = game.soundManager.giantWallCue;
+                runner.Step(100);
+                Assert.Same(wallLoop, game.soundManager.giantWallCue);
+                Assert.True(wallLoop.IsPlaying);
 
                 game.avatar.Hit(game.player, 100);
                 runner.Step();
