@@ -74,9 +74,8 @@ namespace Dodge2
             //get position
             Position.Z += 3f;
             height = terrainHeightCalc.GetHeight(Position);
-            // The runner is only ever raised to the terrain, never pulled down. If the ground
-            // drops away, Position.Y keeps its higher value.
-            Position.Y = Math.Max(Position.Y, height);
+            // The runner stays on the terrain, rising and falling with it.
+            Position.Y = height;
 
             //model related
             if (player.gamer != null)

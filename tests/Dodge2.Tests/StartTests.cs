@@ -20,6 +20,13 @@ namespace Dodge2.Tests
                 Assert.Equal(Game1.GameState.MainMenu, game.gameState);
                 Assert.True(game.menuMain.displayMenu);
                 Assert.Equal(runnerZ + 30, game.npc.Position.Z);
+
+                // The runner follows the ground down as well as up.
+                game.terrainHeightCalc.groundHeight = 40;
+                runner.Step();
+                game.terrainHeightCalc.groundHeight = 10;
+                runner.Step();
+                Assert.Equal(10, game.npc.Position.Y);
             }
         }
 
