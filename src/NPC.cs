@@ -54,11 +54,11 @@ namespace Dodge2
 
             //create temp npc
             SetNPCDescriptionArray();
-            // This placeholder look is replaced by LoadAvatar. Its renderer is never stored in
-            // Renderer, so UnloadAvatar never disposes it.
+            // This placeholder look is replaced by LoadAvatar. Its renderer is stored in Renderer,
+            // so the load that replaces it disposes it.
             AvatarDescription temp = AvatarDescription.CreateRandom();
-            AvatarRenderer tempRend = new AvatarRenderer(temp);
-            sunburnAvatar = new SynapseGaming.LightingSystem.Rendering.Avatar(tempRend, temp);
+            Renderer = new AvatarRenderer(temp);
+            sunburnAvatar = new SynapseGaming.LightingSystem.Rendering.Avatar(Renderer, temp);
             sunburnAvatar.Visibility = ObjectVisibility.RenderedAndCastShadows;
             // Scale 25 matches the Scale field, so the placeholder is the same size as the loaded
             // avatar before Draw sets the real world matrix.
@@ -192,7 +192,7 @@ namespace Dodge2
         /// <summary>
         /// Picks the player's description if it is valid, and otherwise the fixed default one. Any
         /// failure falls back to a random look, and a failure there is ignored. The old Renderer is
-        /// not disposed here; callers that need that call UnloadAvatar first.
+        /// disposed first.
         /// </summary>
         public void LoadAvatar()
         {
@@ -208,6 +208,7 @@ namespace Dodge2
                 }
                 // The second argument turns the renderer's loading effect on for this path. The
                 // random fallback passes false.
+                if (Renderer != null) Renderer.Dispose();
                 Renderer = new AvatarRenderer(selectedDescription, true);
 
                 // The renderer and the description are set together so the lighting-system avatar
