@@ -39,7 +39,7 @@ namespace Dodge2
 
         public void Load(Avatar avatar, SunburnTerrainHeightCalc terrainHeightCalc)
         {
-            cameraHeight = terrainHeightCalc.GetHeight(Position);
+            cameraHeight = terrainHeightCalc.GetHeight(avatar.Position) + cameraRelativeHeight;
 
         }
 

@@ -404,10 +404,9 @@ namespace Dodge2 {
 						if (b == 3) {rankFigureString += "rd";}
 						if (b > 3) {rankFigureString += "th";}
 						
-						// outOfString still holds last frame's text at this point, so the
-						// measurement is of the previous value. It is then rebuilt below.
-						rankPos += new Vector2(fontSmall.MeasureString(globalRankString).X - fontSmall.MeasureString(outOfString).X, 56);
+						// outOfString is rebuilt first, so the line is measured as it is drawn.
 						outOfString = " OUT OF " + correctedTotal.ToString();
+						rankPos += new Vector2(fontSmall.MeasureString(globalRankString).X - fontSmall.MeasureString(outOfString).X, 56);
 						DrawLinedShadowText(spriteBatch, fontSmall, outOfString, rankPos, Color.White);
 						
 						// The scale starts at 3 when the rank changes and falls linearly back to 1

@@ -424,7 +424,7 @@ namespace MessageBoxLib
                 textEntries.Add(text);
                 
                 // Handle buttons
-                if (buttons == null) buttons = new string[] { defaultBlankButtonText };
+                if (buttons == null || buttons.Length == 0) buttons = new string[] { defaultBlankButtonText };
                 if (buttons.Length > 3)
                 {
                     // Only the first three entries are kept, since the overlay takes at most three
