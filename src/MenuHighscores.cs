@@ -426,7 +426,7 @@ namespace Dodge2
                         highScorePosition += new Vector2(222, 0);
 
                         // Display player name.
-                        DrawShadowCenteredText(spriteBatch, fontLarge, namesDisplayed[i].ToString(), highScorePosition, color);
+                        DrawShadowCenteredText(spriteBatch, fontLarge, namesDisplayed[i], highScorePosition, color);
                         highScorePosition += new Vector2(236, 0);
 
                         // Display punctuated score.

@@ -140,20 +140,20 @@ namespace Dodge2
             if (choiceSelected == -1)
             {
                 fadeIn += 15;
-                fadeIn = (int)Math.Min(255, fadeIn);
+                fadeIn = Math.Min(255, fadeIn);
 
                 pictureFadeIn += 15;
-                pictureFadeIn = (int)Math.Min(255, pictureFadeIn);
+                pictureFadeIn = Math.Min(255, pictureFadeIn);
 
                 displayMenu = true;
             }
             else
             {
                 fadeIn -= 15;
-                fadeIn = (int)Math.Max(0, fadeIn);
+                fadeIn = Math.Max(0, fadeIn);
 
                 pictureFadeIn -= 15;
-                pictureFadeIn = (int)Math.Max(0, pictureFadeIn);
+                pictureFadeIn = Math.Max(0, pictureFadeIn);
             }
 
             // Input waits until the fade-in is partly visible, so a held button from the previous
@@ -198,7 +198,7 @@ namespace Dodge2
                 }
 
                 // Clamps the selection if choices ever shrinks below the current index.
-                selection = (int)Math.Min(selection, choices.Count - 1); //never let it go beyond the last value.
+                selection = Math.Min(selection, choices.Count - 1); //never let it go beyond the last value.
 
                 if (menuCancel == true)
                 {
@@ -240,29 +240,29 @@ namespace Dodge2
             //draw title
             Vector2 titleSize = fontVeryLarge.MeasureString(title);
             Vector2 titlePoint = menuPosition - new Vector2(titleSize.X / 2, 0);
-            DrawLinedShadowText(spriteBatch, fontVeryLarge, title, titlePoint, new Color(255, 255, 255, (int)Math.Min(fadeIn, 255)));
+            DrawLinedShadowText(spriteBatch, fontVeryLarge, title, titlePoint, new Color(255, 255, 255, Math.Min(fadeIn, 255)));
 
             String headerString = "Looking For More Fun Games?\n         Give These A Try!";
             Vector2 headerSize = fontLarge.MeasureString(headerString);
             Vector2 headerPoint = menuPosition + new Vector2(-(headerSize.X / 2), 80);
-            DrawLinedShadowText(spriteBatch, fontLarge, headerString, headerPoint, new Color(255, 255, 0, (int)Math.Min(fadeIn, 255)));
+            DrawLinedShadowText(spriteBatch, fontLarge, headerString, headerPoint, new Color(255, 255, 0, Math.Min(fadeIn, 255)));
 
 
             Vector2 pictureLocation = new Vector2(260, 250);
             Color tempColor = new Color(255, 255, 255, pictureFadeIn);
 
             // Shadow alpha is pictureFadeIn / 6 capped at 50, so at full fade-in (255) it is 42.
-            spriteBatch.Draw(pictureShadow, pictureLocation + new Vector2(6, 6), null, new Color(50, 50, 50, (int)Math.Min(50, pictureFadeIn / 6)), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
+            spriteBatch.Draw(pictureShadow, pictureLocation + new Vector2(6, 6), null, new Color(50, 50, 50, Math.Min(50, pictureFadeIn / 6)), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
             spriteBatch.Draw(pictureFrame, pictureLocation - new Vector2(3, 3), null, tempColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
             spriteBatch.Draw(boxArtPictures[selection], pictureLocation, null, tempColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
 
 
             Vector2 descriptionBoxPosition = pictureLocation + new Vector2(pictureFrame.Width + 35, 0);
-            spriteBatch.Draw(gameDescriptionBox, descriptionBoxPosition, null, new Color(255, 255, 255, (int)Math.Min(fadeIn, 255)), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
+            spriteBatch.Draw(gameDescriptionBox, descriptionBoxPosition, null, new Color(255, 255, 255, Math.Min(fadeIn, 255)), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
             // Centres the title above the description block: with 5 lines, (254 - 125) / 2 = 64
             // pixels down.
             Vector2 gameTitlePosition = pictureLocation + new Vector2(pictureFrame.Width + 270, (254 - gameDescriptions[selection].Count * 25) / 2) - new Vector2(fontLarge.MeasureString(choices[selection]).X / 2, 0);
-            DrawLinedShadowText(spriteBatch, fontLarge, choices[selection], gameTitlePosition, new Color(255, 255, 255, (int)Math.Min(pictureFadeIn, 255)));
+            DrawLinedShadowText(spriteBatch, fontLarge, choices[selection], gameTitlePosition, new Color(255, 255, 255, Math.Min(pictureFadeIn, 255)));
             // Moves to the horizontal centre of the description box and starts the lines so a
             // block of 25-pixel rows sits in 324 pixels vertically.
             descriptionBoxPosition += new Vector2(235, (324 - gameDescriptions[selection].Count * 25) / 2);
@@ -271,7 +271,7 @@ namespace Dodge2
             {
                 Vector2 tempStringSize = fontRegular.MeasureString(gameDescriptions[selection][i]);
                 Vector2 tempPoint = descriptionBoxPosition - new Vector2(tempStringSize.X / 2, 0);
-                DrawLinedText(spriteBatch, fontRegular, gameDescriptions[selection][i], tempPoint, new Color(255, 255, 0, (int)Math.Min(pictureFadeIn, 255)));
+                DrawLinedText(spriteBatch, fontRegular, gameDescriptions[selection][i], tempPoint, new Color(255, 255, 0, Math.Min(pictureFadeIn, 255)));
                 descriptionBoxPosition += new Vector2(0f, 25f);
             }
 
@@ -304,19 +304,19 @@ namespace Dodge2
         {
             // Shadow and outline passes use the menu-wide fadeIn rather than the caller's colour,
             // so they fade with the whole menu.
-            spriteBatch.DrawString(font, output, new Vector2(position.X + 1, position.Y + 1), new Color(50, 50, 50, (int)Math.Min(fadeIn, 200)));
-            spriteBatch.DrawString(font, output, new Vector2(position.X + 3, position.Y + 3), new Color(50, 50, 50, (int)Math.Min(fadeIn, 200)));
-            spriteBatch.DrawString(font, output, new Vector2(position.X - 1, position.Y), new Color(0, 0, 0, (int)Math.Min(fadeIn, 255)));
-            spriteBatch.DrawString(font, output, new Vector2(position.X, position.Y - 1), new Color(0, 0, 0, (int)Math.Min(fadeIn, 255)));
-            spriteBatch.DrawString(font, output, new Vector2(position.X, position.Y + 1), new Color(0, 0, 0, (int)Math.Min(fadeIn, 255)));
-            spriteBatch.DrawString(font, output, new Vector2(position.X + 1, position.Y), new Color(0, 0, 0, (int)Math.Min(fadeIn, 255)));
+            spriteBatch.DrawString(font, output, new Vector2(position.X + 1, position.Y + 1), new Color(50, 50, 50, Math.Min(fadeIn, 200)));
+            spriteBatch.DrawString(font, output, new Vector2(position.X + 3, position.Y + 3), new Color(50, 50, 50, Math.Min(fadeIn, 200)));
+            spriteBatch.DrawString(font, output, new Vector2(position.X - 1, position.Y), new Color(0, 0, 0, Math.Min(fadeIn, 255)));
+            spriteBatch.DrawString(font, output, new Vector2(position.X, position.Y - 1), new Color(0, 0, 0, Math.Min(fadeIn, 255)));
+            spriteBatch.DrawString(font, output, new Vector2(position.X, position.Y + 1), new Color(0, 0, 0, Math.Min(fadeIn, 255)));
+            spriteBatch.DrawString(font, output, new Vector2(position.X + 1, position.Y), new Color(0, 0, 0, Math.Min(fadeIn, 255)));
             // Main text is drawn last so it sits on top of the outline passes.
             spriteBatch.DrawString(font, output, new Vector2(position.X, position.Y), color);
         }
         
         public void DrawLinedText(SpriteBatch spriteBatch, SpriteFont font, String output, Vector2 position, Color color)
         {
-            spriteBatch.DrawString(font, output, new Vector2(position.X, position.Y), new Color(0, 0, 0, (int)Math.Min(fadeIn, 255)));
+            spriteBatch.DrawString(font, output, new Vector2(position.X, position.Y), new Color(0, 0, 0, Math.Min(fadeIn, 255)));
             spriteBatch.DrawString(font, output, new Vector2(position.X + 1, position.Y + 1), color);
         }
         #endregion

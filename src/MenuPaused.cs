@@ -104,7 +104,7 @@ namespace Dodge2
 
                     if (selection < 0)
                     {
-                        selection = choices.Count() - 1;
+                        selection = choices.Count - 1;
                         // Wrapping to the last entry scrolls the window so it ends on that entry,
                         // e.g. 10 choices with 8 shown gives a start of 2; with fewer choices than
                         // the window the start stays 0.
@@ -123,7 +123,7 @@ namespace Dodge2
                 if (menuDown)
                 {
                     selection += 1;
-                    if (selection >= choices.Count())
+                    if (selection >= choices.Count)
                     {
                         selection = 0;
                         displayStartChoice = 0;
@@ -142,7 +142,7 @@ namespace Dodge2
 
                 // Clamps the selection when the list shrinks, such as when trial mode ends and the
                 // unlock entry disappears.
-                selection = Math.Min(selection, choices.Count() - 1);
+                selection = Math.Min(selection, choices.Count - 1);
 
                 if (menuConfirm)
                 {
@@ -280,7 +280,7 @@ namespace Dodge2
                 for (int choice = displayStartChoice;
                     choice < displayStartChoice + displayMaxChoices; choice++)
                 {
-                    if (choices.Count() > choice)
+                    if (choices.Count > choice)
                     {
                         // Draw button
                         if (choice == selection)

@@ -466,7 +466,7 @@ namespace Dodge2
                                     // Linear falloff over 1500 units, clamped to 0..1 and then
                                     // scaled by soundLevel. For example, 750 away at level 50
                                     // gives 0.5 * 50 = 25.
-                                    float dist = (float)Math.Min(1f, Math.Max(0f, 1f - (Vector3.Distance(game.avatar.Position,
+                                    float dist = Math.Min(1f, Math.Max(0f, 1f - (Vector3.Distance(game.avatar.Position,
                                         game.enemyMoving.Positions[d]) / 1500f)));
                                     dist *= soundLevel;
                                     // A looping cue is paused, given its new volume and resumed in
@@ -508,14 +508,14 @@ namespace Dodge2
                                 // 17200.
                                 if (game.avatar.Position.Z > 6900f && game.avatar.Position.Z < 17200f)
                                 {
-                                    float dist = (float)Math.Min(1f, Math.Max(0f, 1f - (Vector3.Distance(game.avatar.Position,
+                                    float dist = Math.Min(1f, Math.Max(0f, 1f - (Vector3.Distance(game.avatar.Position,
                                         game.enemyMoving.Positions[d]) / 2500f)));
                                     // Fades in over Z 6900 to 7100. At 7000 the value is 1 -
                                     // 100/200 = 0.5, and at 6900 it is 0.
-                                    dist = (float)Math.Min(dist, 1f-((7100f - game.avatar.Position.Z) / 200f));
+                                    dist = Math.Min(dist, 1f-((7100f - game.avatar.Position.Z) / 200f));
                                     // Fades out over the last 200 units before 17200. At 17100 the
                                     // value is 0.5.
-                                    dist = (float)Math.Min(dist, (17200f - game.avatar.Position.Z) / 200f);
+                                    dist = Math.Min(dist, (17200f - game.avatar.Position.Z) / 200f);
                                     dist *= soundLevel;
                                     if (giantHelicopterCue.IsPlaying)
                                     {
@@ -690,7 +690,7 @@ namespace Dodge2
                     // One step is 1/240. At 60 updates a second, a full fade from 0 takes 4 s, and
                     // from 0.5 it takes 2 s.
                     musicFadeIn += 0.004166667f; // 4 secs
-                    musicFadeIn = (float)Math.Min(1f, Math.Max(0f, musicFadeIn));
+                    musicFadeIn = Math.Min(1f, Math.Max(0f, musicFadeIn));
                     musicVolume = musicLevel * musicFadeIn;
 
                     // Music up to max on options screens
@@ -921,7 +921,7 @@ namespace Dodge2
                             cueList[instanceNo].Apply3D(audioListener, audioEmitter);
                             // Linear falloff to zero at 1800. For example, at a distance of 450
                             // and level 50 the volume is 0.75 * 50 = 37.5.
-                            float volume = (float)Math.Min(1f, Math.Max(0f, 1f - dist / 1800f));
+                            float volume = Math.Min(1f, Math.Max(0f, 1f - dist / 1800f));
                             volume *= soundLevel;
                             cueList[instanceNo].SetVariable("Volume", volume);
                             // With soundLevel 0 the fresh cue is created but never played.

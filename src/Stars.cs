@@ -41,7 +41,7 @@ namespace Dodge2
             {
                 // Next(3600) / 10 gives angles in tenth-degree steps from 0 to 359.9, placing each
                 // star on a circle of radius 400 around the Z axis.
-                float angle = MathHelper.ToRadians((float)randomNo.Next(3600) / 10.0f);
+                float angle = MathHelper.ToRadians(randomNo.Next(3600) / 10.0f);
                 float starX = 400.0f * (float)Math.Sin(angle);
                 float starY = 400.0f * (float)Math.Cos(angle);
 
@@ -57,7 +57,7 @@ namespace Dodge2
 
             for (int i = 0; i < totalMeteors; i++)
             {
-                float angle = MathHelper.ToRadians((float)randomNo.Next(3600) / 10.0f);
+                float angle = MathHelper.ToRadians(randomNo.Next(3600) / 10.0f);
                 float starX = 250.0f * (float)Math.Sin(angle);
                 float starY = 250.0f * (float)Math.Cos(angle);
 
@@ -66,7 +66,7 @@ namespace Dodge2
                 meteorPositions.Add(new Vector3(starX, starY, i * 250 - 2500));
                 meteorRotations.Add(Vector3.Zero);
                 // Spin rates per axis are 0 to 0.033 radians per update, drawn independently.
-                meteorRotationChanges.Add(new Vector3((float)randomNo.Next(100) / 3000.0f, (float)randomNo.Next(100) / 3000.0f, (float)randomNo.Next(100) / 3000.0f));
+                meteorRotationChanges.Add(new Vector3(randomNo.Next(100) / 3000.0f, randomNo.Next(100) / 3000.0f, randomNo.Next(100) / 3000.0f));
             }
 
             starModel.lastDrawRequired = false;
@@ -89,7 +89,7 @@ namespace Dodge2
                     if (starPositions[i].Z - camera.Position.Z < -2500)
                     {
                         // Choose a random new position around a circle.
-                        float angle = MathHelper.ToRadians((float)randomNo.Next(3600) / 10.0f);
+                        float angle = MathHelper.ToRadians(randomNo.Next(3600) / 10.0f);
                         float starX = 400.0f * (float)Math.Sin(angle);
                         float starY = 400.0f * (float)Math.Cos(angle);
 
@@ -129,13 +129,13 @@ namespace Dodge2
                     if (meteorPositions[i].Z - camera.Position.Z < -2500)
                     {
                         // Choose a random new position around a circle.
-                        float angle = MathHelper.ToRadians((float)randomNo.Next(3600) / 10.0f);
+                        float angle = MathHelper.ToRadians(randomNo.Next(3600) / 10.0f);
                         float starX = 250.0f * (float)Math.Sin(angle);
                         float starY = 250.0f * (float)Math.Cos(angle);
 
                         meteorPositions[i] = new Vector3(starX, starY, camera.Position.Z + 2500);
 
-                        meteorRotationChanges[i] = new Vector3((float)randomNo.Next(100) / 3000.0f, (float)randomNo.Next(100) / 3000.0f, (float)randomNo.Next(100) / 3000.0f);
+                        meteorRotationChanges[i] = new Vector3(randomNo.Next(100) / 3000.0f, randomNo.Next(100) / 3000.0f, randomNo.Next(100) / 3000.0f);
                     }
 
                     meteorPositions[i] += new Vector3(0, 0, -5f);
