@@ -48,45 +48,45 @@ namespace Dodge2
         {
             // Lake levels double every smoothing rate below, so the camera catches up twice as
             // fast.
-            float tiltRate = 1;
+            float rateScale = 1;
             if (levelManager.terrainType == LevelData.TerrainType.lake)
-                tiltRate = 2;
+                rateScale = 2;
 
             // Target view tilt sideways when avatar moves.
-            Target = new Vector3(avatar.Position.X + TargetOffset.X, MathHelper.Lerp(Target.Y, (avatar.Position.Y + TargetOffset.Y), 0.05f * tiltRate),
+            Target = new Vector3(avatar.Position.X + TargetOffset.X, MathHelper.Lerp(Target.Y, (avatar.Position.Y + TargetOffset.Y), 0.05f * rateScale),
                 avatar.Position.Z + TargetOffset.Z);
 
-            cameraRelativeHeight = MathHelper.Lerp(cameraRelativeHeight, cameraRelativeHeightRequest, 0.015f * tiltRate);
+            cameraRelativeHeight = MathHelper.Lerp(cameraRelativeHeight, cameraRelativeHeightRequest, 0.015f * rateScale);
             // cameraHeight follows the terrain under the avatar plus the relative height; only the
             // height is eased, so bumps in the ground do not jolt the camera.
-            cameraHeight = MathHelper.Lerp(cameraHeight, terrainHeightCalc.GetHeight(avatar.Position) + cameraRelativeHeight, 0.015f * tiltRate);
+            cameraHeight = MathHelper.Lerp(cameraHeight, terrainHeightCalc.GetHeight(avatar.Position) + cameraRelativeHeight, 0.015f * rateScale);
             // On menu, unless desired to make camera fly by side of terrain, ignore cameraAngle updates.
             if (!levelManager.completed || levelManager.levelNumber == 2 || levelManager.levelNumber == 8)
             {
                 // Each Lerp moves a fraction of the remaining gap per update; at 0.015 about 1.5%
                 // of the angle difference closes each frame.
-                cameraAngle = MathHelper.Lerp(cameraAngle, cameraAngleRequest, 0.015f * tiltRate);
+                cameraAngle = MathHelper.Lerp(cameraAngle, cameraAngleRequest, 0.015f * rateScale);
 
                 // Level number 8 applies a second, stronger Lerp on top of the first, so the angle
                 // converges faster there.
                 if (levelManager.levelNumber == 8)
-                    cameraAngle = MathHelper.Lerp(cameraAngle, cameraAngleRequest, 0.025f * tiltRate);
+                    cameraAngle = MathHelper.Lerp(cameraAngle, cameraAngleRequest, 0.025f * rateScale);
             }
             else
             {
                 // On completed levels other than 2 and 8 the camera orbits the avatar by one
                 // degree per update, or two on lakes.
-                cameraAngle += (1f * tiltRate);
+                cameraAngle += (1f * rateScale);
             }
 
             // The extra 180 degrees turns the offset, which points along +Z, so it lands behind
             // the target.
             FacingMatrix = Matrix.CreateRotationY(MathHelper.ToRadians(cameraAngle + 180f));
-            cameraDistance = MathHelper.Lerp(cameraDistance, cameraDistanceRequest, 0.01f * tiltRate);
+            cameraDistance = MathHelper.Lerp(cameraDistance, cameraDistanceRequest, 0.01f * rateScale);
 
             // For level 9, need to be faster.
             if (levelManager.levelNumber == 8)
-                cameraDistance = MathHelper.Lerp(cameraDistance, cameraDistanceRequest, 0.02f * tiltRate);
+                cameraDistance = MathHelper.Lerp(cameraDistance, cameraDistanceRequest, 0.02f * rateScale);
 
             PositionOffset = new Vector3(0, 0, cameraDistance);
 

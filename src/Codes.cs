@@ -314,19 +314,19 @@ namespace Dodge2
             {
                 // Passing false reads the current total without forcing a collection, which would
                 // change the value being measured.
-                Int64 garbage1 = GC.GetTotalMemory(false);
-                Int64 garbage2 = garbage1 / 1024; // In kB
+                Int64 totalMemory = GC.GetTotalMemory(false);
+                Int64 totalMemoryKB = totalMemory / 1024; // In kB
 
                 // A drop in total memory since the previous frame is counted as one collection.
                 // Several collections between two frames count as one, and frames with the overlay
                 // off are not sampled.
-                if ((int)garbage2 < lastGC)
+                if ((int)totalMemoryKB < lastGC)
                 {
                     GC_Count++;
                 }
-                lastGC = (int)garbage2;
+                lastGC = (int)totalMemoryKB;
 
-                spriteBatch.DrawString(game.fontRegular, garbage2.ToString() + "kB", 
+                spriteBatch.DrawString(game.fontRegular, totalMemoryKB.ToString() + "kB", 
                     new Vector2(950, 15), Color.Red);
                 spriteBatch.DrawString(game.fontRegular, "Garbage Collections " + GC_Count.ToString(), 
                     new Vector2(950, 35), Color.Red);

@@ -38,7 +38,7 @@ namespace Dodge2
                 "Error Details:\n";
             // Counts output lines, including the blank lines between source lines, toward
             // MAX_LINES.
-            int charNum = 0;
+            int lineCount = 0;
             foreach (string line in exception.ToString().Split('\n'))
             {
                 string exceptionLine = line;
@@ -49,20 +49,20 @@ namespace Dodge2
                     exceptionStr += exceptionLine.Substring(0, MAX_CHARS_PER_LINE) + "\n";
                     if (exceptionLine.Length > MAX_CHARS_PER_LINE)
                         exceptionLine = exceptionLine.Substring(MAX_CHARS_PER_LINE);
-                    if (++charNum > MAX_LINES)
+                    if (++lineCount > MAX_LINES)
                         break;
                 }
                 if (exceptionLine.Length > 0)
                 {
                     // Checked before appending so the trailing piece is not added once the limit
                     // is reached.
-                    if (++charNum > MAX_LINES)
+                    if (++lineCount > MAX_LINES)
                         break;
                     exceptionStr += exceptionLine + "\n";
                 }
                 // Each source line is followed by a blank line, which also counts toward the
                 // limit.
-                if (++charNum > MAX_LINES)
+                if (++lineCount > MAX_LINES)
                     break;
                 exceptionStr += "\n";
             }

@@ -249,12 +249,12 @@ namespace Dodge2
 
 
             Vector2 pictureLocation = new Vector2(260, 250);
-            Color tempColor = new Color(255, 255, 255, pictureFadeIn);
+            Color pictureColor = new Color(255, 255, 255, pictureFadeIn);
 
             // Shadow alpha is pictureFadeIn / 6 capped at 50, so at full fade-in (255) it is 42.
             spriteBatch.Draw(pictureShadow, pictureLocation + new Vector2(6, 6), null, new Color(50, 50, 50, Math.Min(50, pictureFadeIn / 6)), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
-            spriteBatch.Draw(pictureFrame, pictureLocation - new Vector2(3, 3), null, tempColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
-            spriteBatch.Draw(boxArtPictures[selection], pictureLocation, null, tempColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
+            spriteBatch.Draw(pictureFrame, pictureLocation - new Vector2(3, 3), null, pictureColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
+            spriteBatch.Draw(boxArtPictures[selection], pictureLocation, null, pictureColor, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
 
 
             Vector2 descriptionBoxPosition = pictureLocation + new Vector2(pictureFrame.Width + 35, 0);
@@ -269,9 +269,9 @@ namespace Dodge2
 
             for (int i = 0; i < gameDescriptions[selection].Count; i++)
             {
-                Vector2 tempStringSize = fontRegular.MeasureString(gameDescriptions[selection][i]);
-                Vector2 tempPoint = descriptionBoxPosition - new Vector2(tempStringSize.X / 2, 0);
-                DrawLinedText(spriteBatch, fontRegular, gameDescriptions[selection][i], tempPoint, new Color(255, 255, 0, Math.Min(pictureFadeIn, 255)));
+                Vector2 lineSize = fontRegular.MeasureString(gameDescriptions[selection][i]);
+                Vector2 linePosition = descriptionBoxPosition - new Vector2(lineSize.X / 2, 0);
+                DrawLinedText(spriteBatch, fontRegular, gameDescriptions[selection][i], linePosition, new Color(255, 255, 0, Math.Min(pictureFadeIn, 255)));
                 descriptionBoxPosition += new Vector2(0f, 25f);
             }
 

@@ -466,16 +466,16 @@ namespace Dodge2
                                     // Linear falloff over 1500 units, clamped to 0..1 and then
                                     // scaled by soundLevel. For example, 750 away at level 50
                                     // gives 0.5 * 50 = 25.
-                                    float dist = Math.Min(1f, Math.Max(0f, 1f - (Vector3.Distance(game.avatar.Position,
+                                    float volume = Math.Min(1f, Math.Max(0f, 1f - (Vector3.Distance(game.avatar.Position,
                                         game.enemyMoving.Positions[d]) / 1500f)));
-                                    dist *= soundLevel;
+                                    volume *= soundLevel;
                                     // A looping cue is paused, given its new volume and resumed in
                                     // the next block, so the volume changes every frame without
                                     // restarting the loop.
                                     if (giantWallCue.IsPlaying)
                                     {
                                         giantWallCue.Pause();
-                                        giantWallCue.SetVariable("Volume", dist);
+                                        giantWallCue.SetVariable("Volume", volume);
                                     }
                                     if (giantWallCue.IsPaused)
                                     {
@@ -486,7 +486,7 @@ namespace Dodge2
                                     if (!giantWallCue.IsPlaying)
                                     {
                                         giantWallCue = soundBank.GetCue(giantWallCue.Name);
-                                        giantWallCue.SetVariable("Volume", dist);
+                                        giantWallCue.SetVariable("Volume", volume);
                                         giantWallCue.Play();
                                     }
                                 }
@@ -508,19 +508,19 @@ namespace Dodge2
                                 // 17200.
                                 if (game.avatar.Position.Z > 6900f && game.avatar.Position.Z < 17200f)
                                 {
-                                    float dist = Math.Min(1f, Math.Max(0f, 1f - (Vector3.Distance(game.avatar.Position,
+                                    float volume = Math.Min(1f, Math.Max(0f, 1f - (Vector3.Distance(game.avatar.Position,
                                         game.enemyMoving.Positions[d]) / 2500f)));
                                     // Fades in over Z 6900 to 7100. At 7000 the value is 1 -
                                     // 100/200 = 0.5, and at 6900 it is 0.
-                                    dist = Math.Min(dist, 1f-((7100f - game.avatar.Position.Z) / 200f));
+                                    volume = Math.Min(volume, 1f-((7100f - game.avatar.Position.Z) / 200f));
                                     // Fades out over the last 200 units before 17200. At 17100 the
                                     // value is 0.5.
-                                    dist = Math.Min(dist, (17200f - game.avatar.Position.Z) / 200f);
-                                    dist *= soundLevel;
+                                    volume = Math.Min(volume, (17200f - game.avatar.Position.Z) / 200f);
+                                    volume *= soundLevel;
                                     if (giantHelicopterCue.IsPlaying)
                                     {
                                         giantHelicopterCue.Pause();
-                                        giantHelicopterCue.SetVariable("Volume", dist);
+                                        giantHelicopterCue.SetVariable("Volume", volume);
                                     }
                                     if (giantHelicopterCue.IsPaused)
                                     {
@@ -529,7 +529,7 @@ namespace Dodge2
                                     if (!giantHelicopterCue.IsPlaying)
                                     {
                                         giantHelicopterCue = soundBank.GetCue(giantHelicopterCue.Name);
-                                        giantHelicopterCue.SetVariable("Volume", dist);
+                                        giantHelicopterCue.SetVariable("Volume", volume);
                                         giantHelicopterCue.Play();
                                     }
                                 }

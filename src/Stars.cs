@@ -58,12 +58,12 @@ namespace Dodge2
             for (int i = 0; i < totalMeteors; i++)
             {
                 float angle = MathHelper.ToRadians(randomNo.Next(3600) / 10.0f);
-                float starX = 250.0f * (float)Math.Sin(angle);
-                float starY = 250.0f * (float)Math.Cos(angle);
+                float meteorX = 250.0f * (float)Math.Sin(angle);
+                float meteorY = 250.0f * (float)Math.Cos(angle);
 
                 // Meteors are spaced 250 units apart from -2500 on a radius-250 circle, inside the
                 // star ring.
-                meteorPositions.Add(new Vector3(starX, starY, i * 250 - 2500));
+                meteorPositions.Add(new Vector3(meteorX, meteorY, i * 250 - 2500));
                 meteorRotations.Add(Vector3.Zero);
                 // Spin rates per axis are 0 to 0.033 radians per update, drawn independently.
                 meteorRotationChanges.Add(new Vector3(randomNo.Next(100) / 3000.0f, randomNo.Next(100) / 3000.0f, randomNo.Next(100) / 3000.0f));
@@ -130,10 +130,10 @@ namespace Dodge2
                     {
                         // Choose a random new position around a circle.
                         float angle = MathHelper.ToRadians(randomNo.Next(3600) / 10.0f);
-                        float starX = 250.0f * (float)Math.Sin(angle);
-                        float starY = 250.0f * (float)Math.Cos(angle);
+                        float meteorX = 250.0f * (float)Math.Sin(angle);
+                        float meteorY = 250.0f * (float)Math.Cos(angle);
 
-                        meteorPositions[i] = new Vector3(starX, starY, camera.Position.Z + 2500);
+                        meteorPositions[i] = new Vector3(meteorX, meteorY, camera.Position.Z + 2500);
 
                         meteorRotationChanges[i] = new Vector3(randomNo.Next(100) / 3000.0f, randomNo.Next(100) / 3000.0f, randomNo.Next(100) / 3000.0f);
                     }

@@ -68,7 +68,7 @@ namespace Dodge2 {
 
 		int correctedRank, correctedTotal;
 
-		int a, b, startBlock;
+		int placeValue, lastDigit, startBlock;
 
 		// Download and trial mode strings
 		string download1 = "SEARCHING  ONLINE", download2 = "FOR  HIGHSCORES";
@@ -212,15 +212,15 @@ namespace Dodge2 {
 								// distanceBlockPosition ends at the top of the filled part and the
 								// covered-distance label follows it.
 								distanceBlockPosition += new Vector2(0,-2);
-								Color s = new Color(70 + (int)(e/1.8f), 110 + (int)(e/1.8f), 130 + e);
+								distanceColour = new Color(70 + (int)(e/1.8f), 110 + (int)(e/1.8f), 130 + e);
 								if (e == 0) {
-									spriteBatch.Draw(barBigBlockFirst, distanceBlockPosition, null, s, MathHelper.ToRadians(90), Vector2.Zero, 1, SpriteEffects.FlipHorizontally, 0);
+									spriteBatch.Draw(barBigBlockFirst, distanceBlockPosition, null, distanceColour, MathHelper.ToRadians(90), Vector2.Zero, 1, SpriteEffects.FlipHorizontally, 0);
 								}
 								if (e > 0 && e < 187) {
-									spriteBatch.Draw(barBigBlock, distanceBlockPosition, null, s, MathHelper.ToRadians(90), Vector2.Zero, 1, SpriteEffects.None, 0);
+									spriteBatch.Draw(barBigBlock, distanceBlockPosition, null, distanceColour, MathHelper.ToRadians(90), Vector2.Zero, 1, SpriteEffects.None, 0);
 								}
 								if (e == 187) {
-									spriteBatch.Draw(barBigBlockFirst, distanceBlockPosition, null, s, MathHelper.ToRadians(90), Vector2.Zero, 1, SpriteEffects.None, 0);
+									spriteBatch.Draw(barBigBlockFirst, distanceBlockPosition, null, distanceColour, MathHelper.ToRadians(90), Vector2.Zero, 1, SpriteEffects.None, 0);
 								}
 							}
 						}
@@ -386,23 +386,23 @@ namespace Dodge2 {
 						
 						rankFigureString = correctedRank.ToString();
 						// Takes the rank down to its last digit by subtracting powers of ten.
-						// Because the test is b > a, an exact multiple such as 10 leaves b = 10,
-						// which then gets "th".
-						a = 1000000;
-						b = correctedRank;
-						while (a >= 10) {
-							while (b > a) {
-								b -= a;
+						// Because the test is lastDigit > placeValue, an exact multiple such as 10
+						// leaves lastDigit = 10, which then gets "th".
+						placeValue = 1000000;
+						lastDigit = correctedRank;
+						while (placeValue >= 10) {
+							while (lastDigit > placeValue) {
+								lastDigit -= placeValue;
 							}
-							a/= 10;
+							placeValue/= 10;
 						}
 						// 11, 12 and 13 (and 111 and so on) always take "th".
-						if (correctedRank % 100 >= 11 && correctedRank % 100 <= 13) {b = 4;}
-						if (b == 0) {rankFigureString += "th";}
-						if (b == 1) {rankFigureString += "st";}
-						if (b == 2) {rankFigureString += "nd";}
-						if (b == 3) {rankFigureString += "rd";}
-						if (b > 3) {rankFigureString += "th";}
+						if (correctedRank % 100 >= 11 && correctedRank % 100 <= 13) {lastDigit = 4;}
+						if (lastDigit == 0) {rankFigureString += "th";}
+						if (lastDigit == 1) {rankFigureString += "st";}
+						if (lastDigit == 2) {rankFigureString += "nd";}
+						if (lastDigit == 3) {rankFigureString += "rd";}
+						if (lastDigit > 3) {rankFigureString += "th";}
 						
 						// outOfString is rebuilt first, so the line is measured as it is drawn.
 						outOfString = " OUT OF " + correctedTotal.ToString();
