@@ -91,6 +91,15 @@ namespace Dodge2.Tests
             if (Game == null)
                 return;
             VirtualController.Detach();
+            // MonoGame's sound objects free their OpenAL ids when disposed, at the latest in their
+            // finalizers, when the next game's context, which hands out the same ids, may be current:
+            // the wave bank would delete that game's buffers and instances left in the static pool would
+            // stop its sources, such as a looping cue. So the wave bank (and with it its instances) is
+            // disposed while its own context is current, and the pool starts empty.
+            (Game as Game1)?.waveBank?.Dispose();
+            Type pool = monoGame.GetType("Microsoft.Xna.Framework.Audio.SoundEffectInstancePool");
+            ((System.Collections.IList)pool.GetField("_playingInstances", Hidden).GetValue(null)).Clear();
+            ((System.Collections.IList)pool.GetField("_pooledInstances", Hidden).GetValue(null)).Clear();
             Game.Dispose();
             Game = null;
             // Disposing a game shuts OpenAL down but leaves the sound system marked as started, so
